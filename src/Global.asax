@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Valdatia.MvcApplication" Language="C#" %>
