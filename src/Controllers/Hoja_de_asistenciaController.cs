@@ -167,7 +167,7 @@ namespace Valdatia.Controllers
             if (string.IsNullOrWhiteSpace(fileName))
                 return HttpNotFound("Un error ocurrio al crear el archivo");
 
-            return View(fileName);
+            return File(fileName, "application/pdf");
         }
 
 
