@@ -144,9 +144,8 @@ namespace Valdatia
                 case DbExpressionKind.Scan:
                     return "\"" + ((DbScanExpression)e).Target.Name + "\" AS \"" + name + "\"";
                 case DbExpressionKind.LeftOuterJoin:
-                case DbExpressionKind.InnerJoin:
                     var join = (DbJoinExpression)e;
-                    return From(join.Left.Expression, join.Left.VariableName) + (e.ExpressionKind == DbExpressionKind.InnerJoin ? " JOIN " : " LEFT JOIN ")
+                    return From(join.Left.Expression, join.Left.VariableName) + " LEFT JOIN "
                         + From(join.Right.Expression, join.Right.VariableName) + " ON " + Expr(join.JoinCondition);
                 case DbExpressionKind.Filter:
                     var filter = (DbFilterExpression)e;
