@@ -8,8 +8,6 @@ namespace Valdatia.Filters
 {
     public class VerificaSession: ActionFilterAttribute
     {
-        private usuario oUsuario;
-
         /// <summary>
         /// Sends any request without a user in session to the login page, except requests to
         /// AccesoController.
@@ -19,7 +17,7 @@ namespace Valdatia.Filters
             try
             {
                 base.OnActionExecuting(filterContext);
-                oUsuario = (usuario)HttpContext.Current.Session["User"];
+                usuario oUsuario = (usuario)HttpContext.Current.Session["User"];
                 // AccesoController is exempt, otherwise the login page would keep redirecting to
                 // itself.
                 if (oUsuario == null && !(filterContext.Controller is AccesoController))
