@@ -35,8 +35,10 @@ namespace Valdatia
                       "~/Content/bootstrap.css", "~/Content/General.css",
                       "~/Content/bootstrap.min.css", "~/Content/site.css"));
             //Login
-            bundles.Add(new ScriptBundle("~/Content/Login").Include(
-                      "~/Scripts/LoginScript.js", "~/Content/LoginStyles.css"));
+            bundles.Add(new ScriptBundle("~/bundles/Login").Include(
+                      "~/Scripts/LoginScript.js"));
+            bundles.Add(new StyleBundle("~/Content/Login").Include(
+                      "~/Content/LoginStyles.css"));
         }
     }
 }

@@ -44,11 +44,13 @@ cleanup()
     sql "DELETE FROM Hoja_de_asistencia WHERE id_contrato IN (SELECT id FROM contrato WHERE nombre = :t);
          DELETE FROM contrato WHERE nombre = :t; DELETE FROM empresa WHERE razon_social = :t;
          DELETE FROM trabajador WHERE nombre = :t; DELETE FROM usuario WHERE correo LIKE '%@' || :t;"
-    rm -f src/Scripts/modernizr-$tag.js; rmdir src/Scripts 2>/dev/null
+    rm -f src/Scripts/modernizr-$tag.js $login_css; rmdir src/Scripts 2>/dev/null
 }
 trap cleanup EXIT
 
 mkdir -p src/Scripts && touch src/Scripts/modernizr-$tag.js
+login_css=src/Content/LoginStyles.css
+[ -e $login_css ] && login_css= || touch $login_css
 ./start.sh || exit 1
 for i in $(seq 60); do [ "$(get -o /dev/null -w '%{http_code}' $H/Index)" = 302 ] && break; sleep 1; done
 for rol in 1 2 3; do sql "INSERT INTO usuario (nombre, correo, contraseña, id_rol) VALUES ('U' || $rol || :t, $rol || '@' || :t, 'secreta', $rol);"; done
@@ -60,7 +62,7 @@ ids="id_contrato=$(sql "SELECT id FROM contrato WHERE nombre = :t") id_usuario=$
 
 # start, session guard
 check "no session goes to the login form" '[ "$(get -o /dev/null -w "%{redirect_url}" $H/Index)" = $U/Acceso/Login ] && get $U/Acceso/Login | grep -q "name=\"contraseña\""'
-check "layout renders the bundles" 'get $U/Acceso/Login | grep -q "<script src=\"/Scripts/modernizr-$tag.js\""'
+check "layout renders the bundles, the login styles as a stylesheet" 'get $U/Acceso/Login > $RUN_DIR/page && grep -q "<script src=\"/Scripts/modernizr-$tag.js\"" $RUN_DIR/page && grep -q "<link href=\"/Content/LoginStyles.css\" rel=\"stylesheet\"" $RUN_DIR/page'
 # login
 check "a Tecnico lands on Index_tecnico" '[ "$(login 2 secreta)" = $H/Index_tecnico ]'
 check "a Usuario lands on Index_user" '[ "$(login 3 secreta)" = $H/Index_user ]'
