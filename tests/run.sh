@@ -43,7 +43,7 @@ cleanup()
     kill $(cat $RUN_DIR/*.pid) 2>/dev/null
     sql "DELETE FROM Hoja_de_asistencia WHERE id_contrato IN (SELECT id FROM contrato WHERE nombre = :t);
          DELETE FROM contrato WHERE nombre = :t; DELETE FROM empresa WHERE razon_social = :t;
-         DELETE FROM trabajador WHERE nombre = :t; DELETE FROM usuario WHERE correo LIKE '%@' || :t;"
+         DELETE FROM trabajador WHERE nombre = :t; DELETE FROM usuario WHERE correo LIKE '%@' || :t; DROP TRIGGER IF EXISTS falla_$tag;"
     rm -f src/Scripts/modernizr-$tag.js $login_css; rmdir src/Scripts 2>/dev/null
 }
 trap cleanup EXIT
@@ -77,6 +77,8 @@ check "Index_user lists the sheet" 'get $H/Index_user | grep -q "hecho $tag"'
 # create, edit, delete
 check "Create saves and lists" '[ $(post Create $ids fecha_asistencia=2026-03-04 trabajo_realizado=nuevo$tag) = 302 ] && get $H/Index | grep -q nuevo$tag'
 check "Create with a bad date shows the error" '[ $(post Create $ids fecha_asistencia=mal) = 200 ] && grep -q "not valid for fecha_asistencia" $RUN_DIR/page'
+check "Create shows the form with the error when saving fails" 'sql "CREATE TRIGGER falla_$tag BEFORE INSERT ON Hoja_de_asistencia WHEN NEW.id_contrato = 0 BEGIN SELECT RAISE(ABORT, '"'"'falla'"'"'); END;" &&
+    [ $(post Create id_contrato=0 id_usuario=0 fecha_asistencia=2026-03-04) = 200 ] && grep -q "text-danger\">[^<]" $RUN_DIR/page && grep -q "<select id=\"id_contrato\"" $RUN_DIR/page'
 check "Edit changes a field" 'post Edit/$hoja $ids fecha_asistencia=2026-01-02 trabajo_realizado=editado$tag >/dev/null && [ "$(sql "SELECT trabajo_realizado FROM Hoja_de_asistencia WHERE id = :h")" = editado$tag ]'
 check "Delete removes the sheet" 'post Delete/$hoja >/dev/null && [ -z "$(sql "SELECT id FROM Hoja_de_asistencia WHERE id = :h")" ]'
 check "Create_tecnico stores today" 'post Create_tecnico $ids trabajo_realizado=tec$tag >/dev/null && sql "SELECT fecha_asistencia FROM Hoja_de_asistencia WHERE trabajo_realizado = '"'"'tec'"'"' || :t" | grep -q "^$(date +%F)"'

@@ -70,7 +70,11 @@ namespace Valdatia.Controllers
             catch (Exception Error)
             {
                 ViewBag.Error = Error.Message;
-                return View();
+                ViewBag.id_contrato = new SelectList(db.contrato, "id", "nombre", hoja_de_asistencia.id_contrato);
+                ViewBag.id_empresa = new SelectList(db.empresa, "id", "razon_social", hoja_de_asistencia.id_empresa);
+                ViewBag.id_trabajador = new SelectList(db.trabajador, "id", "nombre", hoja_de_asistencia.id_trabajador);
+                ViewBag.id_usuario = new SelectList(db.usuario, "id", "nombre", hoja_de_asistencia.id_usuario);
+                return View(hoja_de_asistencia);
             }
         }
 
