@@ -138,6 +138,10 @@ namespace Valdatia.Controllers
         public ActionResult DeleteConfirmed(int id)
         {
             Hoja_de_asistencia hoja_de_asistencia = db.Hoja_de_asistencia.Find(id);
+            if (hoja_de_asistencia == null)
+            {
+                return HttpNotFound();
+            }
             db.Hoja_de_asistencia.Remove(hoja_de_asistencia);
             db.SaveChanges();
             return RedirectToAction("Index");
