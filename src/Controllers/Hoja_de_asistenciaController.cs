@@ -59,23 +59,19 @@ namespace Valdatia.Controllers
                     db.SaveChanges();
                     return RedirectToAction("Index");
                 }
-
-                ViewBag.id_contrato = new SelectList(db.contrato, "id", "nombre", hoja_de_asistencia.id_contrato);
-                ViewBag.id_empresa = new SelectList(db.empresa, "id", "razon_social", hoja_de_asistencia.id_empresa);
-                ViewBag.id_trabajador = new SelectList(db.trabajador, "id", "nombre", hoja_de_asistencia.id_trabajador);
-                ViewBag.id_usuario = new SelectList(db.usuario, "id", "nombre", hoja_de_asistencia.id_usuario);
-                return View(hoja_de_asistencia);
             }
 
             catch (Exception Error)
             {
                 ViewBag.Error = Error.Message;
-                ViewBag.id_contrato = new SelectList(db.contrato, "id", "nombre", hoja_de_asistencia.id_contrato);
-                ViewBag.id_empresa = new SelectList(db.empresa, "id", "razon_social", hoja_de_asistencia.id_empresa);
-                ViewBag.id_trabajador = new SelectList(db.trabajador, "id", "nombre", hoja_de_asistencia.id_trabajador);
-                ViewBag.id_usuario = new SelectList(db.usuario, "id", "nombre", hoja_de_asistencia.id_usuario);
-                return View(hoja_de_asistencia);
             }
+
+            // An invalid sheet and a failed save both show the form again.
+            ViewBag.id_contrato = new SelectList(db.contrato, "id", "nombre", hoja_de_asistencia.id_contrato);
+            ViewBag.id_empresa = new SelectList(db.empresa, "id", "razon_social", hoja_de_asistencia.id_empresa);
+            ViewBag.id_trabajador = new SelectList(db.trabajador, "id", "nombre", hoja_de_asistencia.id_trabajador);
+            ViewBag.id_usuario = new SelectList(db.usuario, "id", "nombre", hoja_de_asistencia.id_usuario);
+            return View(hoja_de_asistencia);
         }
 
         // GET: Hoja_de_asistencia/Edit/5
