@@ -5,7 +5,7 @@ namespace Valdatia
 {
     public class BundleConfig
     {
-        // Pare con la documentación de empaquetado en lista de bundles por medio de https://go.microsoft.com/fwlink/?LinkId=301862
+        // Para obtener más información sobre los bundles, visite https://go.microsoft.com/fwlink/?LinkId=301862
         public static void RegisterBundles(BundleCollection bundles)
         {
             // Order of Include calls is the order files are emitted; jQuery must come first so
@@ -19,7 +19,7 @@ namespace Valdatia
             bundles.Add(new ScriptBundle("~/bundles/jqueryval").Include(
                         "~/Scripts/jquery.validate*"));
 
-            // Utilice la versión de desarrollo de Modernizr para desarrollar y obtener información. De este modo, estará
+            // Utilice la versión de desarrollo de Modernizr para desarrollar y obtener información. Cuando esté listo
             // para la producción, use la herramienta de compilación disponible en https://modernizr.com para seleccionar solo las pruebas que necesite.
             bundles.Add(new ScriptBundle("~/bundles/modernizr").Include(
                         "~/Scripts/modernizr-*"));
