@@ -166,7 +166,7 @@ namespace Valdatia.Controllers
 
             GeneratePDF creator = new GeneratePDF();
 
-            string fileName = creator.GenerateInvestorDocument(formulario);
+            string fileName = creator.GenerateAttendanceSheet(formulario);
 
             if (string.IsNullOrWhiteSpace(fileName))
                 return HttpNotFound("Un error ocurrio al crear el archivo");

@@ -11,7 +11,7 @@ namespace Valdatia.Models
         /// Writes every field of the form as a "label: value" line into a new PDF in the temp
         /// folder and returns the file's path; the booleans show as marked or unmarked boxes.
         /// </summary>
-        public string GenerateInvestorDocument(Formulario formulario)
+        public string GenerateAttendanceSheet(Formulario formulario)
         {
             string fileName = Path.Combine(Path.GetTempPath(), "Hoja_de_asistencia_" + Guid.NewGuid().ToString("N") + ".pdf");
             Document document = new Document();
