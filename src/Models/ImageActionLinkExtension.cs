@@ -30,11 +30,11 @@ namespace Valdatia.Models
             anchorTag.MergeAttributes(linkAttributes, true); 
             // The anchor is rendered in start and end parts so the image tag can sit between them,
             // since TagBuilder keeps inner HTML as a plain string.
-            string anchorInnerHtml = anchorTag.ToString(TagRenderMode.StartTag); 
-            anchorInnerHtml += imgTag.ToString(TagRenderMode.SelfClosing); 
-            anchorInnerHtml += anchorTag.ToString(TagRenderMode.EndTag);
+            string anchorHtml = anchorTag.ToString(TagRenderMode.StartTag); 
+            anchorHtml += imgTag.ToString(TagRenderMode.SelfClosing); 
+            anchorHtml += anchorTag.ToString(TagRenderMode.EndTag);
             // Returned as MvcHtmlString so Razor does not encode the markup again.
-            return MvcHtmlString.Create(anchorInnerHtml);
+            return MvcHtmlString.Create(anchorHtml);
         }
 
         /// <summary>
@@ -51,10 +51,10 @@ namespace Valdatia.Models
             UrlHelper urlHelper = new UrlHelper(helper.ViewContext.RequestContext, helper.RouteCollection);
             TagBuilder anchorTag = new TagBuilder("a");
             anchorTag.MergeAttribute("href", urlHelper.Action(actionName, routeValues));
-            string anchorInnerHtml = anchorTag.ToString(TagRenderMode.StartTag);
-            anchorInnerHtml += imgTag.ToString(TagRenderMode.SelfClosing);
-            anchorInnerHtml += anchorTag.ToString(TagRenderMode.EndTag);
-            return MvcHtmlString.Create(anchorInnerHtml);
+            string anchorHtml = anchorTag.ToString(TagRenderMode.StartTag);
+            anchorHtml += imgTag.ToString(TagRenderMode.SelfClosing);
+            anchorHtml += anchorTag.ToString(TagRenderMode.EndTag);
+            return MvcHtmlString.Create(anchorHtml);
         }
 
         /// <summary>
@@ -68,10 +68,10 @@ namespace Valdatia.Models
             UrlHelper urlHelper = new UrlHelper(helper.ViewContext.RequestContext, helper.RouteCollection);
             TagBuilder anchorTag = new TagBuilder("a");
             anchorTag.MergeAttribute("href", urlHelper.Action(actionName, routeValues));
-            string anchorInnerHtml = anchorTag.ToString(TagRenderMode.StartTag);
-            anchorInnerHtml += imgTag.ToString(TagRenderMode.SelfClosing);
-            anchorInnerHtml += anchorTag.ToString(TagRenderMode.EndTag);
-            return MvcHtmlString.Create(anchorInnerHtml);
+            string anchorHtml = anchorTag.ToString(TagRenderMode.StartTag);
+            anchorHtml += imgTag.ToString(TagRenderMode.SelfClosing);
+            anchorHtml += anchorTag.ToString(TagRenderMode.EndTag);
+            return MvcHtmlString.Create(anchorHtml);
         }
 
         /// <summary>
@@ -86,10 +86,10 @@ namespace Valdatia.Models
             UrlHelper urlHelper = new UrlHelper(helper.ViewContext.RequestContext, helper.RouteCollection);
             TagBuilder anchorTag = new TagBuilder("a");
             anchorTag.MergeAttribute("href", urlHelper.Action(actionName));
-            string anchorInnerHtml = anchorTag.ToString(TagRenderMode.StartTag);
-            anchorInnerHtml += imgTag.ToString(TagRenderMode.SelfClosing);
-            anchorInnerHtml += anchorTag.ToString(TagRenderMode.EndTag);
-            return MvcHtmlString.Create(anchorInnerHtml);
+            string anchorHtml = anchorTag.ToString(TagRenderMode.StartTag);
+            anchorHtml += imgTag.ToString(TagRenderMode.SelfClosing);
+            anchorHtml += anchorTag.ToString(TagRenderMode.EndTag);
+            return MvcHtmlString.Create(anchorHtml);
         }
 
         /// <summary>
